@@ -5,8 +5,7 @@ using System.Windows.Forms;
 namespace PTcmbloc.Example
 {
   // The host's part: a form that holds PTComboBox as the Windows Forms designer writes it.
-  // Its Resources.resx gives the flags (flag_random, flag_us, flag_fr) and the gold mark;
-  // Andorra and Bhutan have no flag here, so the library's own xx image stands for them.
+  // The library has no flag for Andorra and Bhutan, so its xx image stands for them.
   class ExampleForm : Form
   {
     private readonly IContainer components = new Container();

@@ -18,8 +18,8 @@ namespace PTcmbloc
         public CResources()
         {
             // Cargo un almacén de recursos de tipo imagen.
-            m_imagenes = new ResourceManager(Assembly.GetEntryAssembly().GetName().Name + ".Resources",
-                                             Assembly.GetEntryAssembly());
+            m_imagenes = new ResourceManager(Assembly.GetExecutingAssembly().GetName().Name + ".Resources",
+                                             Assembly.GetExecutingAssembly());
             m_imagenes.IgnoreCase = true;
         }
         #endregion Constructores

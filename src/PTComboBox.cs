@@ -67,9 +67,8 @@ namespace PTcmbloc
     private System.ComponentModel.IContainer components;
 
 
-    public PTComboBox()
+    public PTComboBox() : this(null)
     {
-      InitializeComponent();
     }
 
 
@@ -78,7 +77,8 @@ namespace PTcmbloc
       // icontainer.Add() is requerid if
       // we want at design time always keep the
       // record sequence order.
-      container.Add(this);
+      if (container != null)
+        container.Add(this);
       InitializeComponent();
       DrawMode = DrawMode.OwnerDrawFixed;
       LastAcceptedSelectedIndex = -1;
@@ -262,7 +262,7 @@ namespace PTcmbloc
     /// <returns></returns>
     public string PTGetSelectedCode()
     {
-      if (Items[SelectedIndex] is PTComboItem)
+      if (SelectedIndex >= 0 && Items[SelectedIndex] is PTComboItem)
         return ((IPTComboItem)Items[SelectedIndex]).Code;
       else
         return this.Text;

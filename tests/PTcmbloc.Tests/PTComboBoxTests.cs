@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -19,8 +20,24 @@ namespace PTcmbloc.Tests
       return combo.Items.Cast<object>().Select(i => i.ToString()).ToArray();
     }
 
+    // Draws one item as Windows Forms asks the control to.
+    class DrawnComboBox : PTComboBox
+    {
+      public DrawnComboBox() : base(new Container()) { }
+
+      public Color Draw(int index, DrawItemState state, int x)
+      {
+        using (var bitmap = new Bitmap(200, 20))
+        {
+          using (var graphics = Graphics.FromImage(bitmap))
+            OnDrawItem(new DrawItemEventArgs(graphics, Font, new Rectangle(0, 0, 200, 20), index, state, Color.Black, Color.White));
+          return bitmap.GetPixel(x, 8);
+        }
+      }
+    }
+
     [Fact]
-    public void Created_as_the_designer_does_it_holds_and_selects_Random_Location()
+    public void Created_as_the_designer_does_it_or_in_code_it_holds_and_selects_Random_Location()
     {
       var container = new Container();
       var combo = new PTComboBox(container);
@@ -30,6 +47,27 @@ namespace PTcmbloc.Tests
       Assert.Equal(new[] { "Random Location" }, Names(combo));
       Assert.Equal(0, combo.SelectedIndex);
       Assert.Equal("**", combo.PTGetSelectedCode());
+
+      var created_in_code = new PTComboBox();
+      Assert.Equal(DrawMode.OwnerDrawFixed, created_in_code.DrawMode);
+      Assert.Equal(new[] { "Random Location" }, Names(created_in_code));
+    }
+
+    [Fact]
+    public void Items_are_drawn_with_the_librarys_flags_xx_for_a_missing_one_and_the_gold_mark()
+    {
+      var combo = new DrawnComboBox();
+      combo.PTAdd("fr", true);
+      combo.PTAdd("ad");
+      combo.PTAddSubregion("FR.IDF", "Ile-de-France");
+      Color red = Color.FromArgb(206, 17, 38), white = Color.FromArgb(255, 255, 255);
+
+      Assert.Equal(red, combo.Draw(1, DrawItemState.None, 8));
+      Assert.Equal(Color.FromArgb(255, 215, 0), combo.Draw(1, DrawItemState.None, 190));
+      Assert.Equal(Color.FromArgb(176, 176, 176), combo.Draw(3, DrawItemState.None, 8));
+      // A subregion has no flag in the list, but shows its country's in the edit part.
+      Assert.Equal(white, combo.Draw(2, DrawItemState.None, 8));
+      Assert.Equal(red, combo.Draw(2, DrawItemState.ComboBoxEdit, 8));
     }
 
     [Fact]
@@ -86,6 +124,10 @@ namespace PTcmbloc.Tests
       combo.SelectedIndex = 2;
 
       Assert.Equal("US.CA", combo.PTGetSelectedCode());
+
+      combo.SelectedIndex = -1;
+      combo.Text = "Paris";
+      Assert.Equal("Paris", combo.PTGetSelectedCode());
     }
 
     [Fact]

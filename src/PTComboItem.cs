@@ -9,9 +9,7 @@ namespace PTcmbloc.Entities
 
     public static PTcmbloc.Entities.Interfaces.IPTComboItem Create()
     {
-      
-      PTcmbloc.Entities.Interfaces.IPTComboItem pTWsc = new PTComboItem();
-      return pTWsc;
+      return new PTComboItem();
     }
 
     public override string ToString()

@@ -112,10 +112,10 @@ namespace PTcmbloc
       {
         var cbi = (IPTComboItem)Items[e.Index];
 
-        CResources resxheper = new CResources();
+        CResources resxhelper = new CResources();
         if (cbi.ImageName != string.Empty)
         {
-          Image img = resxheper.GetImage(cbi.ImageName);
+          Image img = resxhelper.GetImage(cbi.ImageName);
           if (img == null)// Image not found
             img = Resources.xx;
 
@@ -136,7 +136,7 @@ namespace PTcmbloc
         // Draw gold logo
         if (cbi.Gold)
         {
-          Image gold = resxheper.GetImage("gold");
+          Image gold = resxhelper.GetImage("gold");
           e.Graphics.DrawImage(gold, e.Bounds.Right - gold.Width - 3, e.Bounds.Top);
         }
 

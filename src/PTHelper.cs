@@ -12,10 +12,10 @@ namespace PTcmbloc
   {
     internal static bool IsDuplicateTheCode(ComboBox.ObjectCollection cbitems, string countrycode)
     {
-      foreach (object objecttwo in cbitems)
+      foreach (object item in cbitems)
       {
-        if (objecttwo is PTComboItem &&
-           ((IPTComboItem)objecttwo).Code == countrycode)
+        if (item is PTComboItem &&
+           ((IPTComboItem)item).Code == countrycode)
           return true;
       }
       return false;
@@ -46,7 +46,7 @@ namespace PTcmbloc
       StreamReader reader = new StreamReader(thestream);
       string line;
       char[] delimiters = new[] { ';' };
-      string[] vels;
+      string[] values;
       try
       {
         while (reader.Peek() >= 0)
@@ -54,8 +54,8 @@ namespace PTcmbloc
           line = reader.ReadLine();
           if (line.Length > 3)
           {
-            vels = line.Split(delimiters, 2);
-            ret.Add(vels[1], vels[0]);
+            values = line.Split(delimiters, 2);
+            ret.Add(values[1], values[0]);
           }
         }
         return ret;
